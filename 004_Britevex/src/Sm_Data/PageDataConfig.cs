@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Web;
+
+namespace Britevex.Sm_Data
+{
+    /// <summary>
+    ///分页
+    /// </summary>
+    public class PageDataConfig
+    {
+        public string DataTable;
+        public int DataPageRow;
+        public string DataPageId;
+        public string DataPageInquiry;
+       
+        public System.Collections.Generic.List<string> Txt;
+
+        public int DataPageCont = 0;
+
+        private string SqlData="Exec [$RootPage]";
+
+        List<string> Pages = new List<string>();
+
+        public PageDataConfig()
+        {
+        }
+
+        public List<object> FunctionCount
+        {
+            get
+            {
+                string Sql = "\"" + DataTable + "\",";
+                Sql += "\"" + DataPageRow + "\",";
+                Sql += DataPageCont == 0 ? "\"" + DataPageCont + "\"," : "\"" + (DataPageCont * (DataPageCont + 1)) + "\",";
+                Sql += "\"" + DataPageId + "\",";
+                Sql += DataPageInquiry != "" && DataPageInquiry != null ? "\"" + new Britevex.BasicConfig().ToText(DataPageInquiry, "'", "''") + "\"," : "\" \",";
+                Sql += "\"0\"";
+                DataSet Page = new Britevex.DataBaseConfig.MssqlSelect(this.SqlData + Sql).Selectabstract;
+                int Count = (int)Page.Tables[0].Rows[0][0];
+
+                List<string> _list = new List<string>();
+                List<object> _object = new List<object>();
+                int i;
+                for (i = 0; i < Count / DataPageRow; i++) _list.Add(i.ToString());
+                if (Count % DataPageRow > 0) _list.Add(i.ToString());
+                string Both = (Count / DataPageRow) != DataPageCont ? "true" : "false";
+                string Among = DataPageCont <= 0 ? "false" : "true";
+                _object.Add(Among);
+                _object.Add(Both);
+                _object.Add(_list);
+                _object.Add(Count.ToString());
+
+                return _object;
+            }
+        }
+        public object Openlist
+        {
+            set
+            {
+                Txt = (List<string>)value;
+            }
+        }
+
+
+        public DataSet FunctionData
+        {
+            get
+            {
+                string Sql = "\"" + DataTable + "\",";
+                Sql += "\"" + DataPageRow + "\",";
+                Sql += DataPageCont == 0 ? "\"" + DataPageCont + "\"," : "\"" + (DataPageRow * DataPageCont) + "\",";
+                Sql += "\"" + DataPageId + "\",";
+                Sql += DataPageInquiry != "" && DataPageInquiry != null ? "\"" + new Britevex.BasicConfig().ToText(DataPageInquiry, "'", "''") + "\"," : "\" \",";
+                Sql += "\"1\"";
+                Britevex.DataBaseConfig.MssqlSelect Page
+                = new Britevex.DataBaseConfig.MssqlSelect(this.SqlData + Sql);
+
+                return Page.Selectabstract;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Britevex.Sm_Images
+{
+    class OfficeToFlash
+    {
+        public OfficeToFlash()
+        {
+        }
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using System.Web;
+
+namespace Britevex.Template
+{
+    /// <summary>
+    /// 修改模板_Abstract
+    /// </summary>
+    abstract public class Template_abstract
+    {
+        protected string Contert;
+        abstract public string Value();
+        abstract public string this[string index] { set; }
+        abstract public String InString { set; }
+    }
+
+
+    /// <summary>
+    /// 修改模板_General
+    /// </summary>
+    public class Template_Abstract_General : Template_abstract
+    {
+        public Template_Abstract_General(string file)
+        {
+
+            Contert = file;
+        }
+        public Template_Abstract_General()
+        {
+        }
+        override public string Value()
+        {
+            return Contert;
+
+        }
+        override public string this[string index]
+        {
+            set
+            {
+
+                Contert = Contert.Replace("{#" + index + "}", value.ToString());
+            }
+        }
+        #region 缓存相关
+
+        public override  String InString
+        {
+            set
+            {
+                Contert = value;
+            }
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// 修改模板_Special 
+    /// </summary>
+    public class Template_Abstract_Special : Template_abstract
+    {
+
+
+
+        public Template_Abstract_Special(string file)
+        {
+
+            Contert = file;
+        }
+
+        public Template_Abstract_Special()
+        {
+
+        }
+
+        
+        override public string Value()
+        {
+            return Contert;
+        }
+     
+        #region Reg操作
+        private string Reg(string TestText, string RegText)
+        {
+
+
+            string value = System.Text.RegularExpressions.Regex.Match(TestText, RegText).Value;
+
+
+
+            return value;
+           
+        }
+
+        override public string this[string index]
+        {
+            set
+            {
+                Contert = Reg(Contert, value.ToString());
+            
+            }
+
+        }
+        #endregion
+        #region 缓存相关
+
+
+        public override string InString
+        {
+            set
+            {
+                Contert = value;
+            }
+        }
+        #endregion
+    }
+
+
+    public class TemplateParameters
+    {
+        private string Template_Special_Value = null;
+        public TemplateParameters(string Content)
+        {
+            Template_Special_Value = Content;
+        }
+
+
+    
+        public string TemplateRequest()
+        {
+            System.Text.RegularExpressions.MatchCollection Form = Template_Special_reg(@"{#request->form\[(?<form>[^\s\t\r\n""'<>]*)\]}");
+            System.Text.RegularExpressions.MatchCollection Query = Template_Special_reg(@"{#request->querystring\[(?<querystring>[^\s\t\r\n""'<>]*)\]}");
+
+
+            foreach (System.Text.RegularExpressions.Match m in Form)
+            {
+                string Phone = m.Groups["form"].Value;
+
+                Template_Special_Value = Template_Special_Value.Replace(
+                    "{#request->form[" + Phone + "]}", System.Web.HttpContext.Current.Request.Form[Phone].ToString());
+            }
+
+
+            foreach (System.Text.RegularExpressions.Match m in Query)
+            {
+                string Phone = m.Groups["querystring"].Value;
+
+                Template_Special_Value = Template_Special_Value.Replace(
+                    "{#request->querystring[" + Phone + "]}", System.Web.HttpContext.Current.Request.QueryString[Phone].ToString());
+            }
+
+
+            return Template_Special_Value;
+        }
+
+        /// <summary>
+        /// 根据FunReg来匹配字符串
+        /// </summary>
+        /// <param name="FunReg">表达式</param>
+        /// <returns>匹配的正则表达式</returns>
+        public System.Text.RegularExpressions.MatchCollection Template_Special_reg(string FunReg)
+        {
+            System.Text.RegularExpressions.Regex Reg = new System.Text.RegularExpressions.Regex(FunReg,
+                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+
+            System.Text.RegularExpressions.MatchCollection Matches =
+                Reg.Matches(Template_Special_Value);
+
+            return Matches;
+        }
+    }
+}
