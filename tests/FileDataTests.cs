@@ -1,0 +1,57 @@
+using System.Data;
+using System.IO;
+using Britevex.Sm_Data;
+using Xunit;
+
+namespace Tests
+{
+    public class FileDataTests
+    {
+        [Fact]
+        public void XmlRowsAreSelectedSortedAddedUpdatedAndDeleted()
+        {
+            Web.Request("http://localhost/a.aspx", "");
+            string path = Web.File("xmldata/users.xml", "<xml><Data id=\"1\" name=\"b\" age=\"30\" /><Data id=\"2\" name=\"a\" age=\"20\" /></xml>");
+            XmlDataConfig data = new XmlDataConfig("xmldata/users.xml");
+            Assert.Equal(2, data.Select().Tables[0].Rows.Count);
+            Assert.Equal("a", data.Select("name ASC").Rows[0]["name"]);
+            Assert.Equal("b", data.Sort("age > '25'", "name").Rows[0]["name"]);
+            Assert.Equal("1", data.NewSelect.Sort("id DESC").Rows[1]["id"]);
+
+            XmlDataAUD add = new XmlDataAUD("/xmldata/users.xml");
+            add["name"] = "c";
+            add["age"] = "40";
+            add.ToAddNew();
+            XmlDataAUD update = new XmlDataAUD("/xmldata/users.xml");
+            update["name"] = "z";
+            update.ToUpdates("id='1'");
+            new XmlDataAUD("/xmldata/users.xml").ToDelete("id='2'");
+            DataTable rows = data.Select("name");
+            Assert.Equal(new[] { "c", "z" }, new[] { rows.Rows[0]["name"], rows.Rows[1]["name"] });
+            Assert.Equal("40", rows.Rows[0]["age"]);
+
+            File.Delete(path);
+            XmlDataAUD first = new XmlDataAUD("/xmldata/users.xml");
+            first["name"] = "new";
+            first.ToAddNew();
+            Assert.Equal("new", data.Select().Tables[0].Rows[0]["name"]);
+        }
+
+        [Fact]
+        public void TextFilesAreWrittenReadAsRowsAndDeleted()
+        {
+            Web.Request("http://localhost/a.aspx", "");
+            new TxtDataAUD("txtdata.txt").ToAddNew("a,b,c\nd,e,f");
+            Assert.Equal("a,b,c\nd,e,f\n", new TextConfig("txtdata.txt").Select());
+            DataTable all = new TxtData("txtdata.txt").Select().Convert;
+            Assert.Equal(3, all.Columns.Count);
+            Assert.Equal("e", all.Rows[1]["table1"]);
+            DataTable line = new TxtData("txtdata.txt").Select(1).Convert;
+            Assert.Equal(new object[] { "d", "e", "f" }, line.Rows[0].ItemArray);
+            Web.File("txtdata.xml", "x");
+            Assert.Equal("", new TextConfig("txtdata.xml").Select());
+            new TxtDataAUD("txtdata.txt").ToDelete();
+            Assert.False(File.Exists(Path.Combine(new Britevex.BasicConfig().MapFile(), "txtdata.txt")));
+        }
+    }
+}
