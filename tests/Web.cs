@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.IO;
+using System.Reflection;
 using System.Web;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -17,6 +19,12 @@ namespace Tests
             AppDomain.CurrentDomain.SetData(".appDomain", "*");
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            // Outside a host System.Web's configuration finds no web.config: keep reading this
+            // assembly's own config (App.config), as a site reads its web.config.
+            FieldInfo system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+            object own = ConfigurationManager.AppSettings == null ? null : system.GetValue(null);
+            Request("http://localhost/", "");
+            system.SetValue(null, own);
         }
 
         public static StringWriter Request(string url, string query)
