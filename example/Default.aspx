@@ -22,7 +22,7 @@
 </script>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>Example</title></head>
+<head runat="server"><meta charset="utf-8" /><title>Example</title></head>
 <body>
 <form id="form1" runat="server">
     <my:JavaMenu ID="Menu" runat="server" />

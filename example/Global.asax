@@ -2,8 +2,15 @@
 <script runat="server">
     void Application_Start(object sender, EventArgs e)
     {
-        // The SQL Server stand-in starts empty: install the procedures of $config/Sql.xml.
-        new Britevex.DataBaseConfig.proc();
+        // The SQL Server stand-in starts empty: install the procedures of $config/Sql.xml. After an
+        // application restart (web.config or bin changed) they are there already.
+        try
+        {
+            new Britevex.DataBaseConfig.proc();
+        }
+        catch (System.Data.SqlClient.SqlException)
+        {
+        }
     }
 
     void Application_BeginRequest(object sender, EventArgs e)
