@@ -53,5 +53,13 @@ namespace Tests
             new TxtDataAUD("txtdata.txt").ToDelete();
             Assert.False(File.Exists(Path.Combine(new Britevex.BasicConfig().MapFile(), "txtdata.txt")));
         }
+
+        [Fact]
+        public void OfficeDataConfigNamesTheWorkbookWithoutItsExtension()
+        {
+            OfficeDataConfig office = new OfficeDataConfig();
+            office.Data = "/data/book.2026.xls";
+            Assert.Equal("/data/book", office.ToName);
+        }
     }
 }

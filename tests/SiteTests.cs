@@ -128,5 +128,16 @@ namespace Tests
             string html = new WebClient().DownloadString(Site.Url + "tests/form.aspx?id=5&x=1");
             Assert.Contains("action=\"/tests/form.aspx?id=5&amp;x=1\"", html);
         }
+
+        [Fact]
+        public void EditorPostsBackItsText()
+        {
+            WebClient client = new WebClient { Encoding = Encoding.UTF8 };
+            string page = client.DownloadString(Site.Url + "Default.aspx");
+            string state = System.Text.RegularExpressions.Regex.Match(page, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value;
+            client.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
+            string posted = client.UploadString(Site.Url + "Default.aspx", "__VIEWSTATE=" + Uri.EscapeDataString(state) + "&textfield=" + Uri.EscapeDataString("<b>你好</b>"));
+            Assert.Contains("<span id=\"posted\">&lt;b&gt;你好&lt;/b&gt;</span>", posted);
+        }
     }
 }
