@@ -21,8 +21,9 @@ namespace Tests
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             // Outside a host System.Web's configuration finds no web.config: keep reading this
             // assembly's own config (App.config), as a site reads its web.config.
+            ConfigurationManager.RefreshSection("appSettings");
             FieldInfo system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
-            object own = ConfigurationManager.AppSettings == null ? null : system.GetValue(null);
+            object own = system.GetValue(null);
             Request("http://localhost/", "");
             system.SetValue(null, own);
         }
