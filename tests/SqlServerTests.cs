@@ -22,10 +22,8 @@ namespace Tests
 
         public SqlServerTests()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "stubs"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
             ProcessStartInfo start = new ProcessStartInfo("python3", "stubs/sqlserver/tds_server.py 14331 example/seed.sql");
-            start.WorkingDirectory = root;
+            start.WorkingDirectory = Site.Root;
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             server = Process.Start(start);
