@@ -105,6 +105,12 @@ namespace Tests
             Assert.Equal("<span><div><ul><li>总共7条</li><li>3 页</li><li>每页3条</li><li>第2页</li>"
                 + "<li><a href='list.aspx?page/0 '>首页</a></li><li><a href='list.aspx?page/0'>上一页</a></li>"
                 + "<li><a href='list.aspx?page/2'>下一页</a></li><li><a href='list.aspx?page/2'>末页</a></li></ul></div></span>", html.ToString());
+            MyJs.PageList quoted = new MyJs.PageList();
+            quoted.PageFun("list.aspx?", "id", "author='li'", 2, "article");
+            Assert.Equal(new[] { "5" }, Column(quoted.PageListdData.Tables[0], "id"));
+            html = new StringWriter();
+            quoted.RenderControl(new HtmlTextWriter(html));
+            Assert.Contains("<li>总共3条</li><li>2 页</li>", html.ToString());
         }
 
         [Fact]

@@ -11,6 +11,7 @@ three procedures of $config/Sql.xml are run by their contracts here:
   [$root_work] table, a, b, type                   1 insert (a fields, b values), 2 update (a SET,
                                                    b WHERE), 3 delete (a WHERE)
   [$RootPage] table, rows, start, idfield, inquiry, mode
+                                                   the inquiry with '' turned back into ';
                                                    mode 0: the count of matching rows as an int;
                                                    mode 1: rows rows from start, ordered by idfield
 Results go back as COLMETADATA, ROW and DONE tokens (INT for integers, NVARCHAR otherwise), failures
@@ -149,6 +150,7 @@ class Database:
         return done()
 
     def root_page(self, table, rows, start, idfield, inquiry, mode):
+        inquiry = inquiry.replace("''", "'")
         if mode == '0':
             return self.query('SELECT COUNT(*) FROM ' + self.table(table) + self.where(inquiry))
         return self.query('SELECT * FROM %s%s ORDER BY %s LIMIT ? OFFSET ?' % (self.table(table), self.where(inquiry), self.table(idfield)),
