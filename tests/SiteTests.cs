@@ -99,7 +99,7 @@ namespace Tests
 
         static void AssertSaved(string savedName, string name)
         {
-            Assert.Matches(@"^uploads/\d{14}\.(gif|htm)$", savedName);
+            Assert.Matches(@"^uploads/\d{14}(\d{3})?\.gif$", savedName);
             Assert.Equal("content of " + name, File.ReadAllText(Path.Combine(Site.Root, "example", savedName)));
         }
 
@@ -109,17 +109,21 @@ namespace Tests
             string[] saved = Upload("WebUpload", "photo.gif").Split('|');
             AssertSaved(saved[0], "photo.gif");
             Assert.Equal("", saved[1]);
-            string[] refused = Upload("WebUpload", "script.exe").Split('|');
-            Assert.NotEqual("", refused[1]);
+            // A second upload in the same second gets a name of its own.
+            Assert.NotEqual(saved[0], Upload("WebUpload", "photo.gif").Split('|')[0]);
+            // Refused types save nothing: script files served by the site are not among them.
+            Assert.Equal("|Sorry you not upload ,File type is incorrect", Upload("WebUpload", "script.exe"));
+            Assert.Equal("|Sorry you not upload ,File type is incorrect", Upload("WebUpload", "page.html"));
         }
 
         [Fact]
         public void FileUpConfigSavesAllowedFilesUnderTheSite()
         {
-            string[] saved = Upload("FileUpConfig", "page.htm").Split('|');
-            AssertSaved(saved[0], "page.htm");
+            string[] saved = Upload("FileUpConfig", "photo.gif").Split('|');
+            AssertSaved(saved[0], "photo.gif");
             Assert.Equal(new[] { "True", "" }, new[] { saved[1], saved[2] });
             Assert.Equal("|False|上传失败，格式不允许！", Upload("FileUpConfig", "script.exe"));
+            Assert.Equal("|False|上传失败，格式不允许！", Upload("FileUpConfig", "page.htm"));
         }
 
         [Fact]

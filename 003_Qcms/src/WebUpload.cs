@@ -45,7 +45,7 @@ namespace Qcms
             {
                 htb_config.Add("FileName", UpLoadFile.FileName);
                 htb_config.Add("FileSize", UpLoadFile.ContentLength);
-                UploadFilePostfixName = new string[] { ".gif", ".jpg", ".png", ".bmp", ".zip", ".rar", ".doc", ".xls", ".docx",".swf",".html",".htm" };
+                UploadFilePostfixName = new string[] { ".gif", ".jpg", ".png", ".bmp", ".zip", ".rar", ".doc", ".xls", ".docx" };
                 temp_FilePostfixName = System.IO.Path.GetExtension((htb_config["FileName"].ToString())).ToLower();
                 int i = 0, j = UploadFilePostfixName.Length;
                 while (i < j)
@@ -88,10 +88,13 @@ namespace Qcms
                             _ApplicationPath = AppDomain.CurrentDomain.BaseDirectory;
                             try
                             {
-                                FileNameMsg = "" + MapFile + "/" + DateTime.Now.ToString("yyyyMMddhhmmss") + htb_Upload["FilePostfixName"].ToString() + "";
+                                FileNameMsg = "" + MapFile + "/" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + htb_Upload["FilePostfixName"].ToString() + "";
                             }
                             catch
-                            { }
+                            {
+                                FileErrMsg = "Sorry you not upload ,File type is incorrect";
+                                return;
+                            }
                             UploadName.SaveAs(_ApplicationPath + FileNameMsg);
                         }
                         else
@@ -107,6 +110,7 @@ namespace Qcms
             }
             catch
             {
+                FileErrMsg = "Sorry you not upload ,File is not found";
             }
         }
     }

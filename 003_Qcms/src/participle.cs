@@ -10,7 +10,7 @@ namespace Qcms
 	public class participle
 	{
 		private Hashtable ht;
-		private string s1,s2;
+		private string s1,s2="";
 
 		/// <summary>
 		/// 构造方法
@@ -120,13 +120,14 @@ namespace Qcms
 				if (Findit(w)==1)//是字典中的 直接加入切词结果
 				{
 					s2=s2+w+ "/";
-					s1=s1.Replace(w,"");
+					s1=s1.Substring(w.Length);
 					if (IsEmpty(s1)==1)
 					{
 						PrintR();
 						return;
 					}
 					Go();//再对后面的进行切
+					return;
 				}
 				else
 				{
@@ -144,7 +145,7 @@ namespace Qcms
 			}
 
 			s2=s2+w+ "/";
-			s1=s1.Replace(w,"");
+			s1=s1.Substring(w.Length);
 		} 
 		private string PrintR()
 		{
@@ -169,7 +170,7 @@ namespace Qcms
 			s2="0";
 			s1="0";
 			string[] ss=tmp.Split('/');
-			string sss= null;
+			string sss= "";
 
 			for(int i=0;i<ss.Length;i++)
 			{

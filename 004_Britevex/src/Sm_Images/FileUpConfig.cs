@@ -50,7 +50,7 @@ namespace Britevex.Sm_Images
                 if (FileData.HasFile)                               // 确定 FileUpload 控件上是否已包含文件。
                 {
                     string fileExtension = System.IO.Path.GetExtension(fu.FileName).ToLower();//转换为小写字符
-                    string[] FileTypes ={ ".gif", ".jpg", ".png", ".bmp", ".zip", ".rar", ".doc", ".xls", ".docx", ".swf", ".html", ".htm" };                   // 定义上传文件的类型字符串
+                    string[] FileTypes ={ ".gif", ".jpg", ".png", ".bmp", ".zip", ".rar", ".doc", ".xls", ".docx" };                   // 定义上传文件的类型字符串
                     for (int cn = 0; cn < FileTypes.Length; cn++)
                     {
                         if (fileExtension == FileTypes[cn])        // 判断上传文件的类型
