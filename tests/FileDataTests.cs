@@ -29,6 +29,13 @@ namespace Tests
             DataTable rows = data.Select("name");
             Assert.Equal(new[] { "c", "z" }, new[] { rows.Rows[0]["name"], rows.Rows[1]["name"] });
             Assert.Equal("40", rows.Rows[0]["age"]);
+            // A field the file has not had yet is added with the row, the other rows kept; ids differ.
+            XmlDataAUD more = new XmlDataAUD("/xmldata/users.xml");
+            more["email"] = "d@mail.com";
+            more.ToAddNew();
+            rows = data.Select("id");
+            Assert.Equal(new object[] { "z", "c", System.DBNull.Value }, new[] { rows.Rows[0]["name"], rows.Rows[1]["name"], rows.Rows[2]["name"] });
+            Assert.NotEqual(rows.Rows[1]["id"], rows.Rows[2]["id"]);
 
             File.Delete(path);
             XmlDataAUD first = new XmlDataAUD("/xmldata/users.xml");
@@ -41,13 +48,13 @@ namespace Tests
         public void TextFilesAreWrittenReadAsRowsAndDeleted()
         {
             Web.Request("http://localhost/a.aspx", "");
-            new TxtDataAUD("txtdata.txt").ToAddNew("a,b,c\nd,e,f");
-            Assert.Equal("a,b,c\nd,e,f\n", new TextConfig("txtdata.txt").Select());
+            new TxtDataAUD("txtdata.txt").ToAddNew("a,b,c\nd,e,f,g");
+            Assert.Equal("a,b,c\nd,e,f,g\n", new TextConfig("txtdata.txt").Select());
             DataTable all = new TxtData("txtdata.txt").Select().Convert;
-            Assert.Equal(3, all.Columns.Count);
-            Assert.Equal("e", all.Rows[1]["table1"]);
+            Assert.Equal(4, all.Columns.Count);
+            Assert.Equal(new object[] { "d", "e", "f", "g" }, all.Rows[1].ItemArray);
             DataTable line = new TxtData("txtdata.txt").Select(1).Convert;
-            Assert.Equal(new object[] { "d", "e", "f" }, line.Rows[0].ItemArray);
+            Assert.Equal(new object[] { "d", "e", "f", "g" }, line.Rows[0].ItemArray);
             Web.File("txtdata.xml", "x");
             Assert.Equal("", new TextConfig("txtdata.xml").Select());
             new TxtDataAUD("txtdata.txt").ToDelete();

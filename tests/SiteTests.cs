@@ -99,7 +99,7 @@ namespace Tests
 
         static void AssertSaved(string savedName, string name)
         {
-            Assert.Matches(@"^uploads/\d{14}(\d{3})?\.gif$", savedName);
+            Assert.Matches(@"^uploads/\d{17}\.gif$", savedName);
             Assert.Equal("content of " + name, File.ReadAllText(Path.Combine(Site.Root, "example", savedName)));
         }
 
@@ -124,6 +124,7 @@ namespace Tests
             Assert.Equal(new[] { "True", "" }, new[] { saved[1], saved[2] });
             Assert.Equal("|False|上传失败，格式不允许！", Upload("FileUpConfig", "script.exe"));
             Assert.Equal("|False|上传失败，格式不允许！", Upload("FileUpConfig", "page.htm"));
+            Assert.Equal("|False|上传失败！", Upload("FileUpConfig", "README"));
         }
 
         [Fact]

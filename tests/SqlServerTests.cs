@@ -111,6 +111,9 @@ namespace Tests
             html = new StringWriter();
             quoted.RenderControl(new HtmlTextWriter(html));
             Assert.Contains("<li>总共3条</li><li>2 页</li>", html.ToString());
+            MyJs.PageList doubleQuoted = new MyJs.PageList();
+            doubleQuoted.PageFun("list.aspx?", "id", "title<>'say \"hi\"'", 3, "article");
+            Assert.Equal(new[] { "4", "5", "6" }, Column(doubleQuoted.PageListdData.Tables[0], "id"));
         }
 
         [Fact]

@@ -34,7 +34,19 @@ namespace Tests
             template.TemplateIf("yes", true);
             template.TemplateIf("no", false);
             Assert.Equal("<h1>Hello</h1><li>a=1</li><li>b=2</li>shown|li|&quot;x&quot;", template.Show());
-            Assert.Equal("x-\"x\"", new TemplateParameters("x-{#request->querystring[q]}").TemplateRequest());
+            Assert.Equal("x-&quot;x&quot;", new TemplateParameters("x-{#request->querystring[q]}").TemplateRequest());
+        }
+
+        [Fact]
+        public void AbsentTagsAndRequestValuesLeaveTheRestRendered()
+        {
+            Template template = Load("");
+            template.TemplateFor("missing", new DataTable());
+            template.TemplateIf("absent", true);
+            template.TemplateIf("yes", true);
+            template.TemplateIf("no", false);
+            Assert.EndsWith("{#fornext=\"list\"}shown|li|", template.Show());
+            Assert.Equal("x-", new TemplateParameters("x-{#request->form[f]}").TemplateRequest());
         }
 
         [Fact]
@@ -46,6 +58,8 @@ namespace Tests
             Template cached = new Template("page.htm");
             cached.Add("title", "t");
             Assert.StartsWith("<h1>t</h1>", cached.Show());
+            cached.Delmemory(false);
+            Assert.Equal(Page, HttpContext.Current.Application["page.htm"]);
             cached.Delmemory(true);
             Assert.Null(HttpContext.Current.Application["page.htm"]);
             Assert.Equal("changed ", new Template("page.htm").Show().Replace("{#title}", ""));

@@ -3,15 +3,16 @@
 
 Usage: tds_server.py PORT [SEED.sql]   (listens on 127.0.0.1:PORT; the seed file is run at start)
 
-It answers PRELOGIN (encryption not supported) and LOGIN7, then SQL batches. Plain SQL runs on an
-in-memory SQLite database. CREATE PROCEDURE [name] records the procedure as installed (its T-SQL is
-not run); EXEC of a procedure that is not installed fails with error 2812 as SQL Server does. The
+It answers PRELOGIN (encryption not supported) and LOGIN7, then SQL batches and sp_executesql RPC
+requests (the form SqlClient sends a command with parameters in; int and nvarchar values). Plain SQL
+runs on an in-memory SQLite database, with the @parameters bound by name; EXEC takes them as
+arguments. CREATE PROCEDURE [name] records the procedure as installed (its T-SQL is not run); EXEC
+of a procedure that is not installed fails with error 2812 as SQL Server does. The
 three procedures of $config/Sql.xml are run by their contracts here:
   [$root] table, inquiry = '', sort = ''           rows of table, WHERE inquiry, ORDER BY sort
   [$root_work] table, a, b, type                   1 insert (a fields, b values), 2 update (a SET,
                                                    b WHERE), 3 delete (a WHERE)
   [$RootPage] table, rows, start, idfield, inquiry, mode
-                                                   the inquiry with '' turned back into ';
                                                    mode 0: the count of matching rows as an int;
                                                    mode 1: rows rows from start, ordered by idfield
 Results go back as COLMETADATA, ROW and DONE tokens (INT for integers, NVARCHAR otherwise), failures
@@ -92,11 +93,11 @@ class Database:
         self.lock = threading.Lock()
         self.procedures = set()
 
-    def run(self, sql):
-        """Runs one batch; returns the response tokens."""
+    def run(self, sql, params=None):
+        """Runs one batch, with the values of its @parameters; returns the response tokens."""
         with self.lock:
             try:
-                return self.batch(sql.strip())
+                return self.batch(sql.strip(), params or {})
             except SqlError as e:
                 return error(e.number, str(e))
             except sqlite3.Error as e:
@@ -108,7 +109,7 @@ class Database:
             return done(0x10, max(cursor.rowcount, 0))
         return result([d[0] for d in cursor.description], cursor.fetchall())
 
-    def batch(self, sql):
+    def batch(self, sql, params):
         create = re.match(r'CREATE\s+PROC(?:EDURE)?\s+(?:\[([^\]]+)\]|(\S+))', sql, re.I)
         if create:
             name = create.group(1) or create.group(2)
@@ -118,11 +119,11 @@ class Database:
             return done()
         call = re.match(r'EXEC(?:UTE)?\s*(?:\[([^\]]+)\]|([^\s\'"]+))(.*)$', sql, re.I | re.S)
         if not call:
-            return self.query(sql)
+            return self.query(sql, {name[1:]: value for name, value in params.items()})
         name = call.group(1) or call.group(2)
         if name.lower() not in self.procedures:
             raise SqlError(2812, "Could not find stored procedure '%s'." % name)
-        args = arguments(call.group(3))
+        args = [str(params.get(arg, arg)) for arg in arguments(call.group(3))]
         procedure = {'$root': self.root, '$root_work': self.root_work, '$rootpage': self.root_page}.get(name.lower())
         if procedure is None:
             return done()
@@ -150,11 +151,46 @@ class Database:
         return done()
 
     def root_page(self, table, rows, start, idfield, inquiry, mode):
-        inquiry = inquiry.replace("''", "'")
         if mode == '0':
             return self.query('SELECT COUNT(*) FROM ' + self.table(table) + self.where(inquiry))
         return self.query('SELECT * FROM %s%s ORDER BY %s LIMIT ? OFFSET ?' % (self.table(table), self.where(inquiry), self.table(idfield)),
                           (int(rows), int(start)))
+
+
+def rpc(data):
+    """The statement and the @parameters of an sp_executesql RPC request (after ALL_HEADERS)."""
+    pos = 4 if data[:2] == b'\xff\xff' else 2 + 2 * struct.unpack('<H', data[:2])[0]
+    pos += 2  # option flags
+    values = []
+    while pos < len(data):
+        size = data[pos]
+        name = data[pos + 1:pos + 1 + 2 * size].decode('utf-16-le')
+        pos += 1 + 2 * size + 1  # name, status flags
+        kind = data[pos]
+        if kind == 0x26:  # INTN
+            size = data[pos + 2]
+            value = int.from_bytes(data[pos + 3:pos + 3 + size], 'little', signed=True) if size else None
+            pos += 3 + size
+        elif kind == 0xe7:  # NVARCHAR: max length, collation, then the value (PLP chunks for max)
+            plp = struct.unpack('<H', data[pos + 1:pos + 3])[0] == 0xffff
+            pos += 8
+            if plp:
+                total, pos, raw = struct.unpack('<Q', data[pos:pos + 8])[0], pos + 8, bytearray()
+                while total != 0xffffffffffffffff:
+                    size = struct.unpack('<I', data[pos:pos + 4])[0]
+                    raw += data[pos + 4:pos + 4 + size]
+                    pos += 4 + size
+                    if size == 0:
+                        break
+                value = None if total == 0xffffffffffffffff else raw.decode('utf-16-le')
+            else:
+                size = struct.unpack('<H', data[pos:pos + 2])[0]
+                value = None if size == 0xffff else data[pos + 2:pos + 2 + size].decode('utf-16-le')
+                pos += 2 + (0 if size == 0xffff else size)
+        else:
+            raise SqlError(50000, 'The stand-in does not take parameters of TDS type 0x%02x.' % kind)
+        values.append((name, value))
+    return values[0][1], dict(values[2:])
 
 
 def prelogin():
@@ -215,6 +251,14 @@ class Handler(socketserver.BaseRequestHandler):
             elif kind == 0x01:
                 skip = struct.unpack('<I', data[:4])[0]  # ALL_HEADERS
                 self.send(database.run(data[skip:].decode('utf-16-le')))
+            elif kind == 0x03:
+                skip = struct.unpack('<I', data[:4])[0]  # ALL_HEADERS
+                try:
+                    sql, params = rpc(data[skip:])
+                except SqlError as e:
+                    self.send(error(e.number, str(e)))
+                    continue
+                self.send(database.run(sql, params))
             elif kind == 0x06:
                 self.send(done(0x20))
             else:

@@ -23,6 +23,7 @@ namespace Britevex.DataBaseConfig
     /// </summary>
     public class Sql_Link : DataConfig
     {
+        public SqlParameter[] Parameters = new SqlParameter[0];
         public Sql_Link(SqlConnection Table)
         {
             this.SQLLinks = Table;
@@ -32,6 +33,7 @@ namespace Britevex.DataBaseConfig
             try
             {
                 SqlDataAdapter SqlDa = new SqlDataAdapter(Table, SQLLinks);
+                SqlDa.SelectCommand.Parameters.AddRange(Parameters);
                 DataSet DatSet = new DataSet();
                 SqlDa.Fill(DatSet);
                 SQLLinks.Close();

@@ -90,11 +90,11 @@ namespace Britevex.Sm_Data
                     sb.Append("<Data ");
                     for (int j = 0; j < dt.Columns.Count; j++)
                     {
-                        // Column names and cell values go into the XML unescaped, so a quote or
-                        // angle bracket in them ends up in the output as is.
-                        sb.Append(dt.Columns[j].ColumnName);
+                        // Column names are encoded as XML names (a space becomes _x0020_) and cell
+                        // values escaped, so the output stays well formed.
+                        sb.Append(System.Xml.XmlConvert.EncodeLocalName(dt.Columns[j].ColumnName));
                         sb.Append("=\"");
-                        sb.Append(dt.Rows[i][j].ToString());
+                        sb.Append(System.Security.SecurityElement.Escape(dt.Rows[i][j].ToString()));
                         sb.Append("\" ");
                     }
                     sb.Append("/>");
@@ -129,6 +129,8 @@ namespace Britevex.Sm_Data
                 // The restriction array filters by table type, leaving only worksheet and
                 // named-range entries, so spreadsheets with none make Rows[0] throw.
                 DataTable DT = Odb.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
+                Odb.Close();
+                Odb.Dispose();
                 return DT.Rows[0];              
             }
 

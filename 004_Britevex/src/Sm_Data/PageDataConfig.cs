@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 
 namespace Britevex.Sm_Data
@@ -30,13 +31,10 @@ namespace Britevex.Sm_Data
         {
             get
             {
-                string Sql = "\"" + DataTable + "\",";
-                Sql += "\"" + DataPageRow + "\",";
-                Sql += DataPageCont == 0 ? "\"" + DataPageCont + "\"," : "\"" + (DataPageCont * (DataPageCont + 1)) + "\",";
-                Sql += "\"" + DataPageId + "\",";
-                Sql += DataPageInquiry != "" && DataPageInquiry != null ? "\"" + new Britevex.BasicConfig().ToText(DataPageInquiry, "'", "''") + "\"," : "\" \",";
-                Sql += "\"0\"";
-                DataSet Page = new Britevex.DataBaseConfig.MssqlSelect(this.SqlData + Sql).Selectabstract;
+                string Sql = " @table, @rows, @start, @idfield, @inquiry, @mode";
+                DataSet Page = new Britevex.DataBaseConfig.MssqlSelect(this.SqlData + Sql, new SqlParameter("@table", DataTable), new SqlParameter("@rows", DataPageRow),
+                    new SqlParameter("@start", DataPageCont == 0 ? DataPageCont : DataPageCont * (DataPageCont + 1)), new SqlParameter("@idfield", DataPageId),
+                    new SqlParameter("@inquiry", DataPageInquiry != "" && DataPageInquiry != null ? DataPageInquiry : " "), new SqlParameter("@mode", "0")).Selectabstract;
                 int Count = (int)Page.Tables[0].Rows[0][0];
 
                 List<string> _list = new List<string>();
@@ -67,14 +65,11 @@ namespace Britevex.Sm_Data
         {
             get
             {
-                string Sql = "\"" + DataTable + "\",";
-                Sql += "\"" + DataPageRow + "\",";
-                Sql += DataPageCont == 0 ? "\"" + DataPageCont + "\"," : "\"" + (DataPageRow * DataPageCont) + "\",";
-                Sql += "\"" + DataPageId + "\",";
-                Sql += DataPageInquiry != "" && DataPageInquiry != null ? "\"" + new Britevex.BasicConfig().ToText(DataPageInquiry, "'", "''") + "\"," : "\" \",";
-                Sql += "\"1\"";
+                string Sql = " @table, @rows, @start, @idfield, @inquiry, @mode";
                 Britevex.DataBaseConfig.MssqlSelect Page
-                = new Britevex.DataBaseConfig.MssqlSelect(this.SqlData + Sql);
+                = new Britevex.DataBaseConfig.MssqlSelect(this.SqlData + Sql, new SqlParameter("@table", DataTable), new SqlParameter("@rows", DataPageRow),
+                    new SqlParameter("@start", DataPageCont == 0 ? DataPageCont : DataPageRow * DataPageCont), new SqlParameter("@idfield", DataPageId),
+                    new SqlParameter("@inquiry", DataPageInquiry != "" && DataPageInquiry != null ? DataPageInquiry : " "), new SqlParameter("@mode", "1"));
 
                 return Page.Selectabstract;
             }

@@ -103,6 +103,7 @@ namespace Britevex.Sm_Data
                     {
                         if (((String[])DtList[ii])[Ra].ToString() != "" || ((String[])DtList[ii])[Ra] != null)
                         {
+                            if (Ra == dt.Columns.Count) dt.Columns.Add("table" + Ra, typeof(string));
                             row[Ra] = ((String[])DtList[ii])[Ra].ToString();
                         }
                     }

@@ -34,7 +34,7 @@ namespace Britevex.Sm_Data
 
                 DataSet Ds = xml.Select();
                 DataRow Dr = Ds.Tables[0].NewRow();
-                Dr["id"] = new Britevex.BasicConfig().TransformationDate(DateTime.Now, "yyyy-MM-dd hh:mm:ss");
+                Dr["id"] = new Britevex.BasicConfig().TransformationDate(DateTime.Now, "yyyy-MM-dd HH:mm:ss.fffffff");
                 for (int i = 0; i <= Pages.Count - 1; i++)
                 {
                     string[] page = Pages[i];
@@ -48,10 +48,13 @@ namespace Britevex.Sm_Data
             {
                 if (_ClassName == null)
                 {
-                    xmlDoc.LoadXml("<xml></xml>");
+                    if (System.IO.File.Exists(new Britevex.BasicConfig().MapFile() + Xml_Sql))
+                        xmlDoc.Load(new Britevex.BasicConfig().MapFile() + Xml_Sql);
+                    else
+                        xmlDoc.LoadXml("<xml></xml>");
                     XmlNode root = xmlDoc.SelectSingleNode("xml");
                     XmlElement elmchild = xmlDoc.CreateElement("Data");
-                    elmchild.SetAttribute("id", new Britevex.BasicConfig().TransformationDate(DateTime.Now, "yyyy-MM-dd hh:mm:ss"));
+                    elmchild.SetAttribute("id", new Britevex.BasicConfig().TransformationDate(DateTime.Now, "yyyy-MM-dd HH:mm:ss.fffffff"));
                     for (int i = 0; i <= Pages.Count - 1; i++)
                     {
                         string[] page = Pages[i];
@@ -62,7 +65,9 @@ namespace Britevex.Sm_Data
                 }
                 else
                 {
-                    string id = new Britevex.BasicConfig().TransformationDate(DateTime.Now, "yyyy-MM-dd hh:mm:ss").ToString();
+                    if (System.IO.File.Exists(new Britevex.BasicConfig().MapFile() + Xml_Sql))
+                        throw;
+                    string id = new Britevex.BasicConfig().TransformationDate(DateTime.Now, "yyyy-MM-dd HH:mm:ss.fffffff").ToString();
                     xmlDoc.LoadXml("<Sm_Xml_Dome><Xmltable id='" + id + "'><Text1/><Text2/><Text3/><Text4/></Xmltable></Sm_Xml_Dome>");
                     xmlDoc.Save(new Britevex.BasicConfig().MapFile() + Xml_Sql);
                     ToUpdates("id='" + id + "'");

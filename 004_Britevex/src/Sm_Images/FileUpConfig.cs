@@ -66,13 +66,13 @@ namespace Britevex.Sm_Images
                 }
                 else                                                   //否则文件大小合适的话，则允许上传
                 {
-                    fileDir = System.DateTime.Now.ToString("yyyyMMddhhmmss") + filetypes;
+                    fileDir = System.DateTime.Now.ToString("yyyyMMddHHmmssfff") + filetypes;
                     if (_type)                                //如果type为true，说明是允许的类型
                     {
                         try
                         {
                             FileData.SaveAs(FlieMessage == null ? mapFile + fileDir : new BasicConfig().MapFile() + "/" + FlieMessage);
-                            FileName = MapFile + "/" + fileDir;
+                            FileName = FlieMessage == null ? MapFile + "/" + fileDir : FlieMessage;
                         }
                         catch (Exception ex)
                         {
@@ -88,7 +88,11 @@ namespace Britevex.Sm_Images
 
                 }
             }
-            catch { }
+            catch
+            {
+                ErrMessage = "上传失败！";
+                Err = false;
+            }
             GC.Collect();
 
         }

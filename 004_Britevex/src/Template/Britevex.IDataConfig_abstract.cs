@@ -136,7 +136,7 @@ namespace Britevex.Template
                 string Phone = m.Groups["form"].Value;
 
                 Template_Special_Value = Template_Special_Value.Replace(
-                    "{#request->form[" + Phone + "]}", System.Web.HttpContext.Current.Request.Form[Phone].ToString());
+                    "{#request->form[" + Phone + "]}", HttpUtility.HtmlEncode(System.Web.HttpContext.Current.Request.Form[Phone]));
             }
 
 
@@ -145,7 +145,7 @@ namespace Britevex.Template
                 string Phone = m.Groups["querystring"].Value;
 
                 Template_Special_Value = Template_Special_Value.Replace(
-                    "{#request->querystring[" + Phone + "]}", System.Web.HttpContext.Current.Request.QueryString[Phone].ToString());
+                    "{#request->querystring[" + Phone + "]}", HttpUtility.HtmlEncode(System.Web.HttpContext.Current.Request.QueryString[Phone]));
             }
 
 

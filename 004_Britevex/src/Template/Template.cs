@@ -24,8 +24,8 @@ namespace Britevex.Template
         /// <param name="Fun"></param>
         public void Delmemory(bool Fun)
         {
-            _Delmemory = true;
-            Config.DelDelmemory();
+            _Delmemory = Fun;
+            if (Fun) Config.DelDelmemory();
         }
         #region 模板变量初始化分开处理
 
@@ -213,7 +213,7 @@ namespace Britevex.Template
                     sb.Append(for3);
                     for3 = null;
                 }
-                Template_Value = Template_Value.Replace(Special_Add_Rs, sb.ToString());//替换标签里边的内容
+                Template_Value = Special_Add_Rs == "" ? Template_Value : Template_Value.Replace(Special_Add_Rs, sb.ToString());//替换标签里边的内容
             }
             catch { }
         }
@@ -230,7 +230,7 @@ namespace Britevex.Template
                 foreach (object[] pages in ifcontent)//处理标签中内容
                 {
                     ifvalue = Special_Add(pages[0].ToString(), "if");
-                    Template_Value = Template_Value = System.Convert.ToBoolean(pages[1]) ? Template_Value.Replace(Special_Add_Rs, ifvalue.ToString()) : Template_Value.Replace(Special_Add_Rs, "");//参数为真输出
+                    Template_Value = Special_Add_Rs == "" ? Template_Value : System.Convert.ToBoolean(pages[1]) ? Template_Value.Replace(Special_Add_Rs, ifvalue.ToString()) : Template_Value.Replace(Special_Add_Rs, "");//参数为真输出
                 }
             }
         }
@@ -265,13 +265,13 @@ namespace Britevex.Template
             foreach (Match i in sd)
             {
                 form = i.Groups["form"].Value;
-                Template_Value = Template_Value.Replace("{#request->form[" + form + "]}", HttpUtility.HtmlEncode(HttpContext.Current.Request.Form[form].ToString()));
+                Template_Value = Template_Value.Replace("{#request->form[" + form + "]}", HttpUtility.HtmlEncode(HttpContext.Current.Request.Form[form]));
             }
             string querystring;
             foreach (Match i in sd1)
             {
                 querystring = i.Groups["querystring"].Value;
-                Template_Value = Template_Value.Replace("{#request->querystring[" + querystring + "]}", HttpUtility.HtmlEncode(HttpContext.Current.Request.QueryString[querystring].ToString()));
+                Template_Value = Template_Value.Replace("{#request->querystring[" + querystring + "]}", HttpUtility.HtmlEncode(HttpContext.Current.Request.QueryString[querystring]));
             }
         }
         #endregion
