@@ -69,6 +69,14 @@ namespace Tests
                 + "\n<ul  class='menu'>\n<li id=\"link0\" onclick=\"JS(this)\">News</li><li id=\"link0_C\" Class=\"link_CP\"><p><a href=\"local.aspx?a=1&amp;b=2\">Local</a></p>\n</li></ul>\n"
                 + "\n<ul  class='menu'>\n<li id=\"link1\" onclick=\"JS(this)\">Shop</li><li id=\"link1_C\" Class=\"link_CP\"><p><a href=\"cart.aspx\">Cart</a></p>\n</li></ul>\n"
                 + "</DIV></span>", Render(menu));
+            rows.Columns["idt"].ColumnName = "text";
+            MyJs.JavaMenu named = new MyJs.JavaMenu();
+            named.DataSource = data;
+            named.SerialNumber = "pid";
+            named.MainNumber = "mid";
+            named.link = "url";
+            named.linkname = "text";
+            Assert.Contains("onclick=\"JS(this)\">News</li><li id=\"link0_C\" Class=\"link_CP\"><p><a href=\"local.aspx?a=1&amp;b=2\">Local</a>", Render(named));
         }
 
         [Fact]

@@ -37,7 +37,7 @@ namespace MyJs
             return dt;
         }
         private string _meun = null;
-        private string _linkname = null;
+        private string _linkname = "idt";
         private string _link = null;
         private string _MainNumber = null;
         private string _SerialNumber = null;
@@ -86,14 +86,14 @@ namespace MyJs
                 }
                 // Each header gets id linkN and its children sit in linkN_C; the client script
                 // toggles by this pairing, so ids must stay matched.
-                _meun = _meun + "<li id=\"link" + i + "\" onclick=\"JS(this)\">" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[i]["idt"])) + "</li>";
+                _meun = _meun + "<li id=\"link" + i + "\" onclick=\"JS(this)\">" + HttpUtility.HtmlEncode(Convert.ToString(dt.Rows[i][_linkname])) + "</li>";
                 dtp = Inquiry(_SerialNumber, dt.Rows[i][_MainNumber].ToString());
                 _meun = _meun + "<li id=\"link" + i + "_C\" Class=\"link_CP\">";
                 for (int j = 0; j < dtp.Rows.Count; j++)
                 {
-                    // Link and text columns are HTML encoded; the text always comes from the "idt"
-                    // column, not from linkname.
-                    _meun = _meun + "<p><a href=\"" + HttpUtility.HtmlEncode(Convert.ToString(dtp.Rows[j][_link])) + "\">" + HttpUtility.HtmlEncode(Convert.ToString(dtp.Rows[j]["idt"])) + "</a></p>\n";
+                    // Link and text columns are HTML encoded; the text comes from the linkname column
+                    // ("idt" unless set).
+                    _meun = _meun + "<p><a href=\"" + HttpUtility.HtmlEncode(Convert.ToString(dtp.Rows[j][_link])) + "\">" + HttpUtility.HtmlEncode(Convert.ToString(dtp.Rows[j][_linkname])) + "</a></p>\n";
                 }
                 _meun += "</li>";
                 _meun += "</ul>\n";
