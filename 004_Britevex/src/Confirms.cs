@@ -21,7 +21,7 @@ namespace Britevex
         /// <returns></returns>
         public bool ToIsMail(string Ifmail)
         {
-            string pattern = @"^([a-zA-Z0-9._-]+@)([a-zA-Z0-9-_]+\.)+(cc|com|gov|net|com\.cn|edu\.cn|cn)";
+            string pattern = @"^([a-zA-Z0-9._-]+@)([a-zA-Z0-9-_]+\.)+(cc|com|gov|net|com\.cn|edu\.cn|cn)$";
 
             Regex reg = new Regex(pattern);
 

@@ -101,10 +101,12 @@ namespace Britevex.DataBaseConfig
                 MDBLinks.Dispose();
                 return DatSet;
             }
-            catch
+            catch (Exception e)
             {
                 MDBLinks.Close();
                 MDBLinks.Dispose();
+                System.Web.HttpContext.Current.Response.Write("<font size=5><b>Err</b></font><br>" + e.Source + "<br>" + e.Message);
+                System.Web.HttpContext.Current.Response.End();
                 return null;
             }
         }
@@ -161,9 +163,16 @@ namespace Britevex.DataBaseConfig
         {
             System.IO.StreamReader sr = System.IO.File.OpenText(new BasicConfig().MapFile() + XmlLinks);
             System.Xml.Serialization.XmlSerializer Xm = new System.Xml.Serialization.XmlSerializer(_ClassName);
-            object ob = Xm.Deserialize(sr);
-            sr.Close();
-            sr.Dispose();
+            object ob = null;
+            try
+            {
+                ob = Xm.Deserialize(sr);
+            }
+            finally
+            {
+                sr.Close();
+                sr.Dispose();
+            }
             return ((DataSet)ob);
         }
     }

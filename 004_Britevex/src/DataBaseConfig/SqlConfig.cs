@@ -26,7 +26,7 @@ namespace Britevex.DataBaseConfig
                 }
                 catch (Exception e)
                 {
-                    System.Web.HttpContext.Current.Response.Write("<font size=5><b>Err</b></font><br>" + e.Message + "<br>" + e.Message);
+                    System.Web.HttpContext.Current.Response.Write("<font size=5><b>Err</b></font><br>" + e.Message + "<br>" + e.TargetSite);
                     System.Web.HttpContext.Current.Response.End();
                     return null;
                 }
@@ -66,7 +66,7 @@ namespace Britevex.DataBaseConfig
                 }
                 catch (Exception e)
                 {
-                    System.Web.HttpContext.Current.Response.Write("<font size=5><b>Err</b></font><br>" + e.Message + "<br>" + e.Message);
+                    System.Web.HttpContext.Current.Response.Write("<font size=5><b>Err</b></font><br>" + e.Message + "<br>" + e.TargetSite);
                     System.Web.HttpContext.Current.Response.End();
                     return null;
                 }

@@ -16,9 +16,15 @@ namespace Britevex.DataBaseConfig
                 conn.Open();
                 SqlCommand cmd = new SqlCommand(rows[i][1].ToString());
                 cmd.Connection = conn;
-                cmd.ExecuteNonQuery();
-                conn.Close();
-                conn.Dispose();
+                try
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    conn.Close();
+                    conn.Dispose();
+                }
                 cmd.Clone();
                 cmd.Dispose();
             }

@@ -140,9 +140,13 @@ namespace Britevex.Sm_Images
             SolidBrush semiTransBrush = new SolidBrush(Color.FromArgb(153, 255, 255, 255));
             g.DrawString(FontString, font, semiTransBrush, new PointF(fPostX, fPosY), StrFormat);
 
+            image.Dispose();
             image = bitmap;
            
             g.Dispose();
+            font.Dispose();
+            semiTransBrush.Dispose();
+            semiTransBrush2.Dispose();
           
             image.Save(WorkingDirectory + ImageName + "_melody.jpg", ImageFormat.Jpeg);
             image.Dispose();
@@ -200,10 +204,12 @@ namespace Britevex.Sm_Images
                 , 0, 0, wtr_width, wtr_height, GraphicsUnit.Pixel,
                     imgattr);
 
+            image.Dispose();
             image = bitmap_w;
 
             g.Dispose();
             g_w.Dispose();
+            bitmap.Dispose();
 
             image.Save(WorkingDirectory + ImageName + "_melody.jpg", ImageFormat.Jpeg);
 
@@ -298,10 +304,15 @@ namespace Britevex.Sm_Images
                     imgattr);
 		
 		    //真相大白生成
+		    image.Dispose();
 		    image=bitmap_w;
 
             g.Dispose();
             g_w.Dispose();
+            bitmap.Dispose();
+            font.Dispose();
+            semiTransBrush.Dispose();
+            semiTransBrush2.Dispose();
 
             image.Save(WorkingDirectory + ImageName + "_melody.jpg", ImageFormat.Jpeg);
 
