@@ -36,7 +36,7 @@ namespace Tests
             string html = Render(editor);
             Assert.Contains("<textarea name='textfield' cols='50' rows='5' id='textfield'>&lt;b&gt;bold&lt;/b&gt;</textarea>", html);
             Assert.Contains("WebResource.axd", html);
-            Assert.Null(editor.Text);
+            Assert.Equal("<b>bold</b>", editor.Text);
         }
 
         [Fact]

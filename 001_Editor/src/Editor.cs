@@ -26,12 +26,11 @@ namespace Editor
         {
             get
             {
-                // Reads the posted value of the field named "textfield", not the value stored by
-                // the setter, so it is null on a first GET request. Every instance posts under
-                // that same field name.
+                // The value stored by the setter, else the posted value of the field named
+                // "textfield". Every instance posts under that same field name.
                 String s = (String)HttpContext.Current.Request.Form["textfield"];
 
-                return s;
+                return Text_ ?? s;
 
 
 
@@ -43,8 +42,7 @@ namespace Editor
             set
             {
 
-                // Kept only for rendering: content() encodes this value into the textarea. Reading
-                // Text never returns it.
+                // content() encodes this value into the textarea.
                 Text_ = value;
 
             }
