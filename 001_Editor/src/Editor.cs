@@ -28,7 +28,7 @@ namespace Editor
             {
                 // The value stored by the setter, else the posted value of the field named
                 // "textfield". Every instance posts under that same field name.
-                String s = (String)HttpContext.Current.Request.Form["textfield"];
+                String s = HttpContext.Current.Request.Form["textfield"];
 
                 return Text_ ?? s;
 

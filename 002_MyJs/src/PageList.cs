@@ -23,8 +23,8 @@ namespace MyJs
         private String lblPageCount = null;//总页数
         private String lblPage = null;//总条数
         private String lblrowcount = null;//多少条
-        private string Link1 = null;
-        private string Link2 = null;
+        private string PreviousLink = null;
+        private string NextLink = null;
         private string _strurl;
 
         public void PageFun(string strurl, string rowname, string inquiry, int rowcount, string tablename)
@@ -44,21 +44,21 @@ namespace MyJs
             lblPageCur = Convert.ToString(page+1);
             // Indexes 0, 2 and 3 of FunctionCount are read as a previous-page flag, the open list
             // and the total item count.
-            Pdc.Openlist = ((List<object>)Pdc.FunctionCount)[2];
+            Pdc.Openlist = Pdc.FunctionCount[2];
             lblPageCount = Convert.ToString(Pdc.Txt.Count);
-            lblPage =((List<object>)Pdc.FunctionCount)[3].ToString();
+            lblPage =Pdc.FunctionCount[3].ToString();
             // When the flag is not "true", Previous points at the current page instead of a
             // negative index.
-            if (((List<object>)Pdc.FunctionCount)[0].ToString() == "true") 
-                Link1 = strurl + "page/" + Convert.ToString(page - 1);
+            if (Pdc.FunctionCount[0].ToString() == "true") 
+                PreviousLink = strurl + "page/" + Convert.ToString(page - 1);
             else 
-                Link1 = strurl + "page/" + Convert.ToString(page);
+                PreviousLink = strurl + "page/" + Convert.ToString(page);
             // Next advances only while a later page exists; on page index 4 of 5 pages it stays at
             // 4.
             if (Pdc.Txt.Count > page + 1) 
-                Link2 = strurl + "page/" + Convert.ToString(page + 1);
+                NextLink = strurl + "page/" + Convert.ToString(page + 1);
             else
-                Link2 = strurl + "page/" + Convert.ToString(page);
+                NextLink = strurl + "page/" + Convert.ToString(page);
             lblrowcount = rowcount.ToString();
             Database = Pdc.FunctionData;
 
@@ -77,8 +77,8 @@ namespace MyJs
                 sb.Append("<li>每页" + lblrowcount + "条</li>");
                 sb.Append("<li>第" + lblPageCur + "页</li>");
                 sb.Append("<li><a href='" + HttpUtility.HtmlEncode(_strurl) + "page/0 '>首页</a></li>");
-                sb.Append("<li><a href='" + HttpUtility.HtmlEncode(Link1) + "'>上一页</a></li>");
-                sb.Append("<li><a href='" + HttpUtility.HtmlEncode(Link2) + "'>下一页</a></li>");
+                sb.Append("<li><a href='" + HttpUtility.HtmlEncode(PreviousLink) + "'>上一页</a></li>");
+                sb.Append("<li><a href='" + HttpUtility.HtmlEncode(NextLink) + "'>下一页</a></li>");
                 // Last page index is the page count minus one, so 5 pages link to page/4; a count
                 // of 0 gives page/-1.
                 sb.Append("<li><a href='" + HttpUtility.HtmlEncode(_strurl) + "page/"+(Convert.ToInt16(lblPageCount)-1).ToString()+"'>末页</a></li>");
