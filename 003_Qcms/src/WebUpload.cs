@@ -46,13 +46,13 @@ namespace Qcms
                 htb_config.Add("FileName", UpLoadFile.FileName);
                 htb_config.Add("FileSize", UpLoadFile.ContentLength);
                 UploadFilePostfixName = new string[] { ".gif", ".jpg", ".png", ".bmp", ".zip", ".rar", ".doc", ".xls", ".docx" };
-                temp_FilePostfixName = System.IO.Path.GetExtension((htb_config["FileName"].ToString())).ToLower();
+                temp_FilePostfixName = System.IO.Path.GetExtension(htb_config["FileName"].ToString()).ToLower();
                 int i = 0, j = UploadFilePostfixName.Length;
                 while (i < j)
                 {
-                    if (temp_FilePostfixName.ToString() == UploadFilePostfixName[i].ToString())
+                    if (temp_FilePostfixName == UploadFilePostfixName[i])
                     {
-                        htb_config.Add("FilePostfixName", UploadFilePostfixName[i].ToString());
+                        htb_config.Add("FilePostfixName", UploadFilePostfixName[i]);
                     }
                     i++;
                 }
@@ -78,7 +78,7 @@ namespace Qcms
             string _ApplicationPath = null;
             try//获取设置文件
             {
-                if (UploadName.FileName.ToString().Length != 0)
+                if (UploadName.FileName.Length != 0)
                 {
                     try
                     {
@@ -104,7 +104,7 @@ namespace Qcms
                     }
                     catch(Exception _errMsg)
                     {
-                        FileErrMsg = _errMsg.Message.ToString();//返回错误代码
+                        FileErrMsg = _errMsg.Message;//返回错误代码
                     }
                 }
             }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Collections;
 
 namespace Qcms
@@ -10,7 +9,7 @@ namespace Qcms
 	public class participle
 	{
 		private Hashtable ht;
-		private string s1,s2="";
+		private string rest,result="";
 
 		/// <summary>
 		/// 构造方法
@@ -18,24 +17,21 @@ namespace Qcms
 		/// <param name="Content"></param>
 		public participle(string Content)
 		{
-			StreamReader sr = null;
-
-			string[] findtxt1=null;
-			string[] findtxt2=null;
+			string[] lines=null;
+			string[] fields=null;
 			string findtxt=null;
-			FileStream fs = null;
 			try  
 			{
-				findtxt=(new delhtml()).checkStr(Resource1.CD.ToString());
+				findtxt=(new delhtml()).checkStr(Resource1.CD);
 				ht=new Hashtable();
         
-				findtxt1=findtxt.Split('\n');
-				foreach (string phrase in findtxt1)
+				lines=findtxt.Split('\n');
+				foreach (string phrase in lines)
 				{
-					findtxt2=phrase.Split('\t');
-					ht.Add(findtxt2[0],findtxt2[0]);
+					fields=phrase.Split('\t');
+					ht.Add(fields[0],fields[0]);
 				}
-				s1=Content.ToString();
+				rest=Content.ToString();
 				Go();
 			}
 			catch (Exception e)
@@ -106,22 +102,22 @@ namespace Qcms
 			string w=null;
 			while(true)
 			{
-				if (IsEmpty(s1)==1)//过滤掉为空的
+				if (IsEmpty(rest)==1)//过滤掉为空的
 					return;
-				if (IsSingle(s1)==1)//过滤掉单个字
+				if (IsSingle(rest)==1)//过滤掉单个字
 					break;
                 
-				if (CheckLong(s1)==0) //0 表示长度够多,取前4个字
-					w=s1.Substring(0,4);
+				if (CheckLong(rest)==0) //0 表示长度够多,取前4个字
+					w=rest.Substring(0,4);
 				else
 				{
-					w=s1.Substring(0,s1.Length);
+					w=rest.Substring(0,rest.Length);
 				}
 				if (Findit(w)==1)//是字典中的 直接加入切词结果
 				{
-					s2=s2+w+ "/";
-					s1=s1.Substring(w.Length);
-					if (IsEmpty(s1)==1)
+					result=result+w+ "/";
+					rest=rest.Substring(w.Length);
+					if (IsEmpty(rest)==1)
 					{
 						PrintR();
 						return;
@@ -144,13 +140,13 @@ namespace Qcms
 				w=w.Substring(0,w.Length-1);//w减去一个字
 			}
 
-			s2=s2+w+ "/";
-			s1=s1.Substring(w.Length);
+			result=result+w+ "/";
+			rest=rest.Substring(w.Length);
 		} 
 		private string PrintR()
 		{
-			s2 = s2+s1+"/";
-			return s2;
+			result = result+rest+"/";
+			return result;
 		}
 		/// <summary>
 		/// 返回字符串结果或 返回数组
@@ -166,9 +162,9 @@ namespace Qcms
 		public  string Show()//返回分词结果
 		{
 			string tmp=null;
-			tmp=s2;
-			s2="0";
-			s1="0";
+			tmp=result;
+			result="0";
+			rest="0";
 			string[] ss=tmp.Split('/');
 			string sss= "";
 
