@@ -15,7 +15,6 @@ namespace Britevex.Template
         { if (Template_Value == null & !_Delmemory) Template_Value = new Config().config(file); }
         public Template()
         { }
-        bool isfor = false;//定义输入参数是否为循环方式
 
         private bool _Delmemory = false;
         /// <summary>
@@ -62,9 +61,9 @@ namespace Britevex.Template
                 string path = xml.Select().Tables[0].Rows[0]["TemplatePath"].ToString();
                 string filepath = new BasicConfig().MapFile() + path + file;
                 string code = xml.Select().Tables[0].Rows[0]["Code"].ToString();
-                System.Text.Encoding i = System.Text.Encoding.GetEncoding(code);
+                System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(code);
                 StreamReader sr = null;
-                sr = new StreamReader(filepath, i);
+                sr = new StreamReader(filepath, encoding);
                 fileContent = sr.ReadToEnd();
                 sr.Close();
                 sr.Dispose();
@@ -77,9 +76,9 @@ namespace Britevex.Template
             {
                 HttpContext.Current.Application.RemoveAll();
             }
-            void arr(string file, string contert)
+            void arr(string file, string content)
             {
-                HttpContext.Current.Application[file] = contert;
+                HttpContext.Current.Application[file] = content;
             }
             string arr(string file)
             {
@@ -178,7 +177,6 @@ namespace Britevex.Template
             return Value.Replace(b, "").Trim();
         }
         string Special_Add_Rs = null;
-        string Template_IfName = null;
         #endregion
 
         //添加普通变量模板到字符串
@@ -230,7 +228,7 @@ namespace Britevex.Template
                 foreach (object[] pages in ifcontent)//处理标签中内容
                 {
                     ifvalue = Special_Add(pages[0].ToString(), "if");
-                    Template_Value = Special_Add_Rs == "" ? Template_Value : System.Convert.ToBoolean(pages[1]) ? Template_Value.Replace(Special_Add_Rs, ifvalue.ToString()) : Template_Value.Replace(Special_Add_Rs, "");//参数为真输出
+                    Template_Value = Special_Add_Rs == "" ? Template_Value : System.Convert.ToBoolean(pages[1]) ? Template_Value.Replace(Special_Add_Rs, ifvalue) : Template_Value.Replace(Special_Add_Rs, "");//参数为真输出
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace Britevex.Template
     /// </summary>
     abstract public class Template_abstract
     {
-        protected string Contert;
+        protected string Content;
         abstract public string Value();
         abstract public string this[string index] { set; }
         abstract public String InString { set; }
@@ -23,14 +23,14 @@ namespace Britevex.Template
         public Template_Abstract_General(string file)
         {
 
-            Contert = file;
+            Content = file;
         }
         public Template_Abstract_General()
         {
         }
         override public string Value()
         {
-            return Contert;
+            return Content;
 
         }
         override public string this[string index]
@@ -38,7 +38,7 @@ namespace Britevex.Template
             set
             {
 
-                Contert = Contert.Replace("{#" + index + "}", value.ToString());
+                Content = Content.Replace("{#" + index + "}", value.ToString());
             }
         }
         #region 缓存相关
@@ -47,7 +47,7 @@ namespace Britevex.Template
         {
             set
             {
-                Contert = value;
+                Content = value;
             }
         }
         #endregion
@@ -64,7 +64,7 @@ namespace Britevex.Template
         public Template_Abstract_Special(string file)
         {
 
-            Contert = file;
+            Content = file;
         }
 
         public Template_Abstract_Special()
@@ -75,7 +75,7 @@ namespace Britevex.Template
         
         override public string Value()
         {
-            return Contert;
+            return Content;
         }
      
         #region Reg操作
@@ -95,7 +95,7 @@ namespace Britevex.Template
         {
             set
             {
-                Contert = Reg(Contert, value.ToString());
+                Content = Reg(Content, value.ToString());
             
             }
 
@@ -108,7 +108,7 @@ namespace Britevex.Template
         {
             set
             {
-                Contert = value;
+                Content = value;
             }
         }
         #endregion
@@ -133,19 +133,19 @@ namespace Britevex.Template
 
             foreach (System.Text.RegularExpressions.Match m in Form)
             {
-                string Phone = m.Groups["form"].Value;
+                string form = m.Groups["form"].Value;
 
                 Template_Special_Value = Template_Special_Value.Replace(
-                    "{#request->form[" + Phone + "]}", HttpUtility.HtmlEncode(System.Web.HttpContext.Current.Request.Form[Phone]));
+                    "{#request->form[" + form + "]}", HttpUtility.HtmlEncode(System.Web.HttpContext.Current.Request.Form[form]));
             }
 
 
             foreach (System.Text.RegularExpressions.Match m in Query)
             {
-                string Phone = m.Groups["querystring"].Value;
+                string querystring = m.Groups["querystring"].Value;
 
                 Template_Special_Value = Template_Special_Value.Replace(
-                    "{#request->querystring[" + Phone + "]}", HttpUtility.HtmlEncode(System.Web.HttpContext.Current.Request.QueryString[Phone]));
+                    "{#request->querystring[" + querystring + "]}", HttpUtility.HtmlEncode(System.Web.HttpContext.Current.Request.QueryString[querystring]));
             }
 
 
