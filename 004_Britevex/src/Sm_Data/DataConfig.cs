@@ -4,9 +4,9 @@ namespace Britevex.Sm_Data
 {
     public class DataConfig
     {
-        public DataConfig(String Tbale)
+        public DataConfig(String Table)
         {
-            Table_Name = Tbale;
+            Table_Name = Table;
             DataFunction = new XmlDataConfig("MyDate.config").Select().Tables[0].Rows[0][0].ToString();
             switch (DataFunction)
             {

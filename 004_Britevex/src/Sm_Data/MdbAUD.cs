@@ -35,7 +35,7 @@ namespace Britevex.Sm_Data
             String Collection = null;
             for (int i = 0; i <= Pages.Count - 1; i++)
             {
-                String[] page = (String[])Pages[i];
+                String[] page = Pages[i];
                 if (i == Pages.Count - 1)
                 {
                     Collection = Collection
@@ -55,7 +55,7 @@ namespace Britevex.Sm_Data
                         ;
                 }
             }
-            String[] Conela = { 
+            String[] UpdateSql = { 
 							  "UPDATE ["
 							  ,Table_Name 
 							  ,"] SET " 
@@ -63,8 +63,8 @@ namespace Britevex.Sm_Data
 							  ," Where " 
 							  ,Inquiry 
 							  }; 
-            Britevex.DataBaseConfig.SelectConfig Select = new Britevex.DataBaseConfig.DatabaseSelect(string.Concat(Conela));
-            System.Data.DataSet he = Select.Selectabstract;
+            Britevex.DataBaseConfig.SelectConfig Select = new Britevex.DataBaseConfig.DatabaseSelect(string.Concat(UpdateSql));
+            System.Data.DataSet ds = Select.Selectabstract;
 
         }
 
@@ -76,7 +76,7 @@ namespace Britevex.Sm_Data
             string Last = null;
             for (int i = 0; i <= Pages.Count - 1; i++)
             {
-                String[] page = (String[])Pages[i];
+                String[] page = Pages[i];
                 if (i == Pages.Count - 1)
                 {
                     First += page[0];
@@ -98,13 +98,13 @@ namespace Britevex.Sm_Data
                  + Last
                  + ")"
                 );
-            System.Data.DataSet he = Select.Selectabstract;
+            System.Data.DataSet ds = Select.Selectabstract;
         }
 
         public void ToDelete(string Inquiry)
         {
             Britevex.DataBaseConfig.SelectConfig Select = new Britevex.DataBaseConfig.DatabaseSelect("delete from [" + Table_Name + "] Where " + Inquiry + "");
-            System.Data.DataSet he = Select.Selectabstract;
+            System.Data.DataSet ds = Select.Selectabstract;
         }
 
     }

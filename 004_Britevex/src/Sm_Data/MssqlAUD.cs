@@ -55,8 +55,8 @@ namespace Britevex.Sm_Data
                 }
             }
             string Sql = "Exec [$root_work]'" + Table_Name + "','" + Fields + "','" + new BasicConfig().ToText(Inquiry, "'", "''") + "'," + Update_Sql + "";
-            DataBaseConfig.SelectConfig SpInde = new DataBaseConfig.MssqlSelect(Sql);
-            System.Data.DataSet ds = SpInde.Selectabstract;
+            DataBaseConfig.SelectConfig Select = new DataBaseConfig.MssqlSelect(Sql);
+            System.Data.DataSet ds = Select.Selectabstract;
         }
 
         #endregion
@@ -82,8 +82,8 @@ namespace Britevex.Sm_Data
                 }
             }
             string Sql = "Exec [$root_work]'" + Table_Name + "','" + Field + "','" + Value + "'," + AddNew_Sql + "";
-            DataBaseConfig.SelectConfig SpInde = new DataBaseConfig.MssqlSelect(Sql);
-            System.Data.DataSet ds = SpInde.Selectabstract;
+            DataBaseConfig.SelectConfig Select = new DataBaseConfig.MssqlSelect(Sql);
+            System.Data.DataSet ds = Select.Selectabstract;
         }
 
         #endregion
@@ -93,8 +93,8 @@ namespace Britevex.Sm_Data
         public void ToDelete(string Inquiry)
         {
             string Sql = "Exec [$root_work]'" + Table_Name + "','" + new BasicConfig().ToText(Inquiry, "'", "''") + "',' '," + Delete_Sql + "";
-            DataBaseConfig.SelectConfig SpInde = new DataBaseConfig.MssqlSelect(Sql);
-            System.Data.DataSet ds = SpInde.Selectabstract;
+            DataBaseConfig.SelectConfig Select = new DataBaseConfig.MssqlSelect(Sql);
+            System.Data.DataSet ds = Select.Selectabstract;
         }
 
         #endregion

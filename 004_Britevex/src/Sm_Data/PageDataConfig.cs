@@ -42,10 +42,10 @@ namespace Britevex.Sm_Data
                 int i;
                 for (i = 0; i < Count / DataPageRow; i++) _list.Add(i.ToString());
                 if (Count % DataPageRow > 0) _list.Add(i.ToString());
-                string Both = (Count / DataPageRow) != DataPageCont ? "true" : "false";
-                string Among = DataPageCont <= 0 ? "false" : "true";
-                _object.Add(Among);
-                _object.Add(Both);
+                string Next = (Count / DataPageRow) != DataPageCont ? "true" : "false";
+                string Previous = DataPageCont <= 0 ? "false" : "true";
+                _object.Add(Previous);
+                _object.Add(Next);
                 _object.Add(_list);
                 _object.Add(Count.ToString());
 

@@ -10,10 +10,10 @@ namespace Britevex.Sm_Data
     {
         private string Text_Sql = null;
 
-        public TextConfig(string Tbale)
+        public TextConfig(string FileName)
         {
 
-            Text_Sql = Tbale;
+            Text_Sql = FileName;
 
         }
 

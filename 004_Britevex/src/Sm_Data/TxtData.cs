@@ -30,11 +30,11 @@ namespace Britevex.Sm_Data
         {
 
             txt = new Britevex.Sm_Data.TextConfig(txt).Select();
-            string[] Textcollction = txt.Split('\n');
-            for (int i = 0; i < Textcollction.Length; i++)
+            string[] TextCollection = txt.Split('\n');
+            for (int i = 0; i < TextCollection.Length; i++)
             {
-                String Count = Textcollction[i].ToString();
-                Pages.Add(Count.Split(','));
+                String Line = TextCollection[i];
+                Pages.Add(Line.Split(','));
             }
         }
         #endregion

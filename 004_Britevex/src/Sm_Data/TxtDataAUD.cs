@@ -9,12 +9,12 @@ namespace Britevex.Sm_Data
     {
         private string Text_Sql=null ;
 
-        public TxtDataAUD(string Tbale)
+        public TxtDataAUD(string FileName)
         {
 
-            if (new Britevex.BasicConfig().ToSuffix(Tbale))
+            if (new Britevex.BasicConfig().ToSuffix(FileName))
             {
-                Text_Sql = new Britevex.BasicConfig().MapFile() + "/" + Tbale;
+                Text_Sql = new Britevex.BasicConfig().MapFile() + "/" + FileName;
             }
 
 

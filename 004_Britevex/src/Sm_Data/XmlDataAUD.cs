@@ -67,7 +67,7 @@ namespace Britevex.Sm_Data
                 {
                     if (System.IO.File.Exists(new Britevex.BasicConfig().MapFile() + Xml_Sql))
                         throw;
-                    string id = new Britevex.BasicConfig().TransformationDate(DateTime.Now, "yyyy-MM-dd HH:mm:ss.fffffff").ToString();
+                    string id = new Britevex.BasicConfig().TransformationDate(DateTime.Now, "yyyy-MM-dd HH:mm:ss.fffffff");
                     xmlDoc.LoadXml("<Sm_Xml_Dome><Xmltable id='" + id + "'><Text1/><Text2/><Text3/><Text4/></Xmltable></Sm_Xml_Dome>");
                     xmlDoc.Save(new Britevex.BasicConfig().MapFile() + Xml_Sql);
                     ToUpdates("id='" + id + "'");
@@ -105,7 +105,7 @@ namespace Britevex.Sm_Data
                 for (int i = 0; i <= Pages.Count - 1; i++)
                 {
                     string[] page = Pages[i];
-                    dr[page[0]] = page[1].ToString();
+                    dr[page[0]] = page[1];
                 }
                 dr.EndEdit();
             }
