@@ -88,10 +88,7 @@ namespace Britevex
             Britevex.Sm_Data.XmlDataConfig data = new Britevex.Sm_Data.XmlDataConfig("/$config/china_city.xml");
             DataTable dt = job == "" ? data.Select().Tables[0] : data.Select(job, "");
 
-            Britevex.BasicConfig Basic = new Britevex.BasicConfig();
-            string data_json = Basic.DataTable2Json(dt);
-
-            return data_json;
+            return new Britevex.BasicConfig().DataTable2Json(dt);
 
         }
 

@@ -43,7 +43,7 @@ namespace Britevex
             {
                 // Returns true at the first character with a code of 128 or higher; an empty
                 // string gives false.
-                if (Convert.ToInt32(Convert.ToChar(CString.Substring(i, 1))) < Convert.ToInt32(Convert.ToChar(128)))
+                if (CString[i] < 128)
                 {
                     BoolValue = false;
                 }

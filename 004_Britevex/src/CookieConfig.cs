@@ -32,8 +32,7 @@ namespace Britevex
 
             try
             {
-                string Sm_CookiesName = HttpContext.Current.Request.Cookies[CookiesName].Value.ToString();
-                if (Sm_CookiesName != null) return Sm_CookiesName; else return null;
+                return HttpContext.Current.Request.Cookies[CookiesName].Value;
             }
             catch
             {

@@ -44,14 +44,11 @@ namespace Britevex.DataBaseConfig
             {
                 try
                 {
-                    string Sql = e.Message;
-                    string[] Strin = Sql.Split('\'');
                     DataRowCollection rows = new Britevex.Sm_Data.XmlDataConfig("$config/Sql.xml").Select().Tables[0].Rows;
                     for (int i = 0; i < rows.Count; i++)
                     {
                         SqlCommand comm = new SqlCommand(rows[i][1].ToString(), SQLLinks);
                         comm.ExecuteNonQuery();
-                        comm.Clone();
                         comm.Dispose();
                     }
 

@@ -19,8 +19,8 @@ namespace Britevex.DataBaseConfig
             {
                 try
                 {
-                    string SQlSever = ConfigurationManager.AppSettings["sqlConnString"].ToString();
-                    SqlConnection Sqlink = new SqlConnection(SQlSever);
+                    string ConnString = ConfigurationManager.AppSettings["sqlConnString"].ToString();
+                    SqlConnection Sqlink = new SqlConnection(ConnString);
                     Sqlink.Open();
                     return Sqlink;
                 }

@@ -25,7 +25,6 @@ namespace Britevex.DataBaseConfig
                     conn.Close();
                     conn.Dispose();
                 }
-                cmd.Clone();
                 cmd.Dispose();
             }
         }

@@ -46,10 +46,9 @@ namespace Britevex.Sm_Images
                 bool _type = false;
                 string fileDir = string.Empty;
                 string mapFile = new BasicConfig().MapFile() + "/" + MapFile + "/";//要存放上传的文件的目录,“/”绝对路径,“”相对路径
-                FileUpload fu = FileData;
                 if (FileData.HasFile)                               // 确定 FileUpload 控件上是否已包含文件。
                 {
-                    string fileExtension = System.IO.Path.GetExtension(fu.FileName).ToLower();//转换为小写字符
+                    string fileExtension = System.IO.Path.GetExtension(FileData.FileName).ToLower();//转换为小写字符
                     string[] FileTypes ={ ".gif", ".jpg", ".png", ".bmp", ".zip", ".rar", ".doc", ".xls", ".docx" };                   // 定义上传文件的类型字符串
                     for (int cn = 0; cn < FileTypes.Length; cn++)
                     {

@@ -119,7 +119,7 @@ namespace Britevex.Sm_Images
             int[] sizes = new int[] { 16, 14, 12, 10, 8, 6, 4 };
             Font font = null;
             SizeF crSize = new SizeF();
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < sizes.Length; i++)
             {
                 font = new Font("黑体", sizes[i], FontStyle.Bold);
                 crSize = g.MeasureString(FontString, font);
@@ -249,7 +249,7 @@ namespace Britevex.Sm_Images
             int[] sizes = new int[] { 16, 14, 12, 10, 8, 6, 4 };
             Font font = null;
             SizeF crSize = new SizeF();
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < sizes.Length; i++)
             {
                 font = new Font("黑体", sizes[i], FontStyle.Bold);
                 crSize = g.MeasureString(FontString, font);
