@@ -171,7 +171,7 @@ namespace Qcms
 			for(int i=0;i<ss.Length;i++)
 			{
 				if(ss[i].Length>1)
-					sss=sss+ss[i].ToString()+"\t";
+					sss=sss+ss[i]+"\t";
 			}
 			return sss;
 		}
