@@ -44,12 +44,13 @@ namespace MyJs
             lblPageCur = Convert.ToString(page+1);
             // Indexes 0, 2 and 3 of FunctionCount are read as a previous-page flag, the open list
             // and the total item count.
-            Pdc.Openlist = Pdc.FunctionCount[2];
+            List<object> count = Pdc.FunctionCount;
+            Pdc.Openlist = count[2];
             lblPageCount = Convert.ToString(Pdc.Txt.Count);
-            lblPage =Pdc.FunctionCount[3].ToString();
+            lblPage =count[3].ToString();
             // When the flag is not "true", Previous points at the current page instead of a
             // negative index.
-            if (Pdc.FunctionCount[0].ToString() == "true") 
+            if (count[0].ToString() == "true") 
                 PreviousLink = strurl + "page/" + Convert.ToString(page - 1);
             else 
                 PreviousLink = strurl + "page/" + Convert.ToString(page);
